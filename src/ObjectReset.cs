@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class ObjectReset : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void OnEnable ( )
+    {
+    }
+
+    void Update()
+    {
+        
+    }
+}
