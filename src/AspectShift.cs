@@ -21,7 +21,7 @@ public class AspectShift : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        
+        checkaspect();
     }
     /// <summary>
     /// Acts only when the camera aspect changes. Starting from 0 means the first check always

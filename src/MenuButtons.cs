@@ -53,12 +53,12 @@ public class MenuButtons : MonoBehaviour
         NumberOfLevels = 8;
         levelPanels = new GameObject[NumberOfLevels];
 
-        MenuLevelPanel[] levelIcons = new MenuLevelPanel[NumberOfLevels];
+        MenuLevelPanelP[] levelIcons = new MenuLevelPanelP[NumberOfLevels];
         panell = new GameObject[NumberOfLevels];
 
         // Assumes the parent has at least NumberOfLevels MenuLevelPanel children, inactive ones
         // included; with fewer, the copy loop below throws.
-        levelIcons = levelpanelparent.GetComponentsInChildren<MenuLevelPanel>(true);
+        levelIcons = levelpanelparent.GetComponentsInChildren<MenuLevelPanelP>(true);
 
         for (int i = 0; i <= NumberOfLevels - 1; i++)
         {
@@ -83,9 +83,9 @@ public class MenuButtons : MonoBehaviour
         NumberOfLevels = 8;
         levelPanels = new GameObject[NumberOfLevels];
 
-        MenuLevelPanel[] levelIcons = new MenuLevelPanel[NumberOfLevels];
+        MenuLevelPanelP[] levelIcons = new MenuLevelPanelP[NumberOfLevels];
 
-        levelIcons = arcadeLevelPanelParent.GetComponentsInChildren<MenuLevelPanel>(true);
+        levelIcons = arcadeLevelPanelParent.GetComponentsInChildren<MenuLevelPanelP>(true);
 
         for (int i = 0; i <= NumberOfLevels - 1; i++)
         {
@@ -101,9 +101,9 @@ public class MenuButtons : MonoBehaviour
 
         levelPanels = new GameObject[NumberOfLevels];
 
-        MenuLevelPanel[] levelIcons = new MenuLevelPanel[NumberOfLevels];
+        MenuLevelPanelP[] levelIcons = new MenuLevelPanelP[NumberOfLevels];
 
-        levelIcons = levelpanelparent.GetComponentsInChildren<MenuLevelPanel>(true);
+        levelIcons = levelpanelparent.GetComponentsInChildren<MenuLevelPanelP>(true);
 
         for (int i = 0; i <= NumberOfLevels - 1; i++)
         {
@@ -117,9 +117,9 @@ public class MenuButtons : MonoBehaviour
         NumberOfLevels = 8;
         levelPanels = new GameObject[NumberOfLevels];
 
-        MenuLevelPanel[] levelIcons = new MenuLevelPanel[NumberOfLevels];
+        MenuLevelPanelP[] levelIcons = new MenuLevelPanelP[NumberOfLevels];
 
-        levelIcons = arcadeLevelPanelParentP.GetComponentsInChildren<MenuLevelPanel>(true);
+        levelIcons = arcadeLevelPanelParentP.GetComponentsInChildren<MenuLevelPanelP>(true);
 
         for (int i = 0; i <= NumberOfLevels - 1; i++)
         {

@@ -88,6 +88,10 @@ public class PushUp : MonoBehaviour
 
     private void SetBackToInitRots()
     {
+        backForearm.gameObject.transform.localRotation = backforearminitrot;
+        frontForearm.gameObject.transform.localRotation = frontforearminitrot;
+        backUpperarm.gameObject.transform.localRotation = backupperinitrot;
+        frontUpperarm.gameObject.transform.localRotation = frontupperinitrot;
     }
 
     void Update()

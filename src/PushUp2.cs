@@ -189,6 +189,14 @@ public class PushUp2 : MonoBehaviour
 
     void SetBackToInitRots()
     {
+        backForearm.gameObject.transform.localRotation = backforearminitrot;
+        frontForearm.gameObject.transform.localRotation = frontforearminitrot;
+        backUpperarm.gameObject.transform.localRotation = backupperinitrot;
+        frontUpperarm.gameObject.transform.localRotation = frontupperinitrot;
+        backFemur.gameObject.transform.localRotation = backfemurinitrot;
+        backCalf.gameObject.transform.localRotation = backcalfinitrot;
+        frontFemur.gameObject.transform.localRotation = frontfemurinitrot;
+        frontCalf.gameObject.transform.localRotation = frontcalfinitrot;
     }
 
     // Update is called once per frame

@@ -10,7 +10,7 @@ public class menustats : MonoBehaviour
     {
         // Reread on every enable so records saved since the last showing appear; missing keys show
         // 0.
-        overallhighscorelabel.text = PlayerPrefs.GetInt("OverallHighScore", 0) + " " + PlayerPrefs.GetString("OverallHighScoreLabel", "");
+        overallhighscorelabel.text = PlayerPrefs.GetInt("OverallHighScore", 0) + " " + PlayerPrefs.GetString("OverallHighScoreLevel", "");
         overallhighmultiplierlabel.text = PlayerPrefs.GetFloat("OverallHighMultiplier", 0) + "X";
         flipflopratiolabel.text = PlayerPrefs.GetInt("Flips", 0) + "/" + PlayerPrefs.GetInt("Flops", 0);
     }
