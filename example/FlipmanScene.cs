@@ -233,7 +233,9 @@ public class FlipmanScene
                 go.AddComponent<Die>();
             }
 
-            return go.AddComponent<ConfigurableJoint>();
+            ConfigurableJoint joint = go.AddComponent<ConfigurableJoint>();
+            joint.slerpDrive = new JointDrive { positionSpring = 1000f, positionDamper = 50f, maximumForce = float.MaxValue };
+            return joint;
         }
 
         Transform chest = jump.NeckChest.transform;

@@ -42,6 +42,8 @@ namespace UnityEngine
 
         internal static void Register(Component c) => components.Add(c);
 
+        internal static bool IsAwake(Component c) => awoken.Contains(c);
+
         internal static MethodInfo FindMethod(Type type, string name, int parameters)
         {
             if (!methods.TryGetValue((type, name, parameters), out MethodInfo found))
@@ -243,7 +245,7 @@ namespace UnityEngine
             }
             else if (obj is Component comp)
             {
-                if (comp is Behaviour b && b.enabled && comp.owner.live)
+                if (comp is Behaviour b && b.enabled && comp.owner.live && awoken.Contains(comp))
                 {
                     Send(comp, "OnDisable");
                 }

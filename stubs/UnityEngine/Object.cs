@@ -249,7 +249,7 @@ namespace UnityEngine
                     return;
                 }
 
-                if (!value && owner != null && owner.live)
+                if (!value && owner != null && owner.live && Engine.IsAwake(this))
                 {
                     Engine.Send(this, "OnDisable");
                 }
