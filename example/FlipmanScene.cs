@@ -654,7 +654,7 @@ public class FlipmanScene
         Ui<Text>("SubTitle", title).gameObject.AddComponent<DropIn2>();
         Ui<TextMeshProUGUI>("Blink", title).gameObject.AddComponent<DropIn3>();
         Ui("Centered", title).AddComponent<CenterOnEnable>();
-        Ui("TopBar", title).AddComponent<AspectShift>().up = 100f;
+        Ui("TopBar", null).AddComponent<AspectShift>().up = 100f;
         Get<AspectShift>("TopBar").downamount = 40f;
         Get<AspectShift>("TopBar").apectamounttoswitch = 1f;
         GameObject sound = Ui("ClickSound", title, false);

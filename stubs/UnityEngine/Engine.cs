@@ -441,6 +441,14 @@ namespace UnityEngine
             inFrame = true;
             frameCount++;
             Time.unscaledDeltaTime = dt;
+            // A handler the host called between frames ran, as in the engine, in the frame that
+            // ended: what it destroyed is gone before this frame starts.
+            foreach (PendingDestroy d in destroys.Where(d => d.remaining <= 1e-5f).ToList())
+            {
+                destroys.Remove(d);
+                DestroyNow(d.target);
+            }
+
             RunStarts();
             fixedTime += dt * Time.timeScale;
             while (Time.timeScale > 0f && fixedTime >= Time.fixedDeltaTime - 1e-6f)
