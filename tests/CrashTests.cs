@@ -3,50 +3,11 @@ using Xunit;
 
 public class CrashTests : SceneTest
 {
-    // Starts a jump from its tile on the level page, as the player does.
-    private void Play(int level, int jump)
-    {
-        scene.objects["LevelSelect"].SetActive(true);
-        GameObject page = scene.objects["LevelPage" + level];
-        page.SetActive(true);
-        Host.Frame();
-        page.GetComponent<MenuLevelPanelP>().boxes[jump].GetComponent<JumpPrefab>().StartLevelAtJump();
-        Host.Frame();
-    }
-
-    private void Button(bool down)
-    {
-        if (down)
-        {
-            game.jumpclickeddown();
-        }
-        else
-        {
-            game.jumpclickedup();
-        }
-
-        Host.Frame();
-    }
-
-    // Crouch, jump, trick, ready to land: step 4.
-    private void ReadyToLand()
-    {
-        Button(true);
-        Button(false);
-        Button(true);
-        Button(false);
-    }
-
-    private void Hit(GameObject part, float speed)
-    {
-        Host.Send(part, "OnCollisionEnter", new Collision(scene.objects["Crate"], new Vector3(0f, -speed, 0f), part.transform.position));
-    }
-
     // Takes off and hits the ground chest first at 12.
     private void Crash()
     {
-        Button(true);
-        Button(false);
+        Press();
+        Release();
         Hit(game.JumpScript.NeckChest, 12f);
         Host.Frame();
     }
@@ -66,7 +27,7 @@ public class CrashTests : SceneTest
     [Fact]
     public void StoppingOffTheFinishRespawnsTheJumpWithObjectsReset()
     {
-        Play(1, 2);
+        StartJump(1, 2);
         GameObject crate = scene.objects["Crate"], cone = scene.objects["Cone1"], first = game.Player;
         Vector3 crateAt = crate.transform.position, coneAt = cone.transform.position;
         ReadyToLand();
@@ -88,9 +49,9 @@ public class CrashTests : SceneTest
     [Fact]
     public void CrashShowsPanelShakeBloodAndSoundsThenAnInterstitialOnceTheAdClockIsUp()
     {
-        Play(1, 2);
-        Button(true);
-        Button(false);
+        StartJump(1, 2);
+        Press();
+        Release();
         Transform rig = game.CameraScript.transform.parent;
         Vector3 rigAt = rig.position;
         Sounds sounds = scene.Get<Sounds>("Audio1");
@@ -119,7 +80,7 @@ public class CrashTests : SceneTest
     [Fact]
     public void SkipButtonAfterFourCrashesAndItsVideoMovesOnToTheFirstUnreachedJump()
     {
-        Play(1, 2);
+        StartJump(1, 2);
         for (int tries = 1; tries <= 4; tries++)
         {
             Assert.False(game.skipbutton.activeSelf);
@@ -142,7 +103,7 @@ public class CrashTests : SceneTest
     [Fact]
     public void InGameButtonsStepThroughReachedJumpsRetryTurnAndGoHome()
     {
-        Play(1, 3);
+        StartJump(1, 3);
         game.ButtonCheckForward();
         Assert.False(game.ForwardJumpButton.interactable);
         game.BackButton();
@@ -179,13 +140,13 @@ public class CrashTests : SceneTest
     [Fact]
     public void BackAndNextWrapAcrossLevelsAndBackFromTheFirstJumpReplaysIt()
     {
-        Play(2, 1);
+        StartJump(2, 1);
         game.BackButton();
         Assert.Equal((1, 10), (game.Level, game.JumpNumber));
         game.NextButton();
         Assert.Equal((2, 1), (game.Level, game.JumpNumber));
 
-        Play(8, 10);
+        StartJump(8, 10);
         game.NextButton();
         Assert.Equal((1, 1), (game.Level, game.JumpNumber));
         GameObject before = game.Player;
@@ -198,7 +159,7 @@ public class CrashTests : SceneTest
     [Fact]
     public void TutorialFreezesTimeAtEachPromptAndFollowsTheFourInputs()
     {
-        Play(1, 1);
+        StartJump(1, 1);
         Tutorial tut = game.tutscript;
         Assert.True(game.tutpanel.activeSelf);
         Assert.Equal("Touch & Hold to START YOUR CROUCH", tut.touchreleaselabelLS.text);
@@ -246,7 +207,7 @@ public class CrashTests : SceneTest
     public void TutorialReopensAfterMoreThanEightMissesOnJumpTwo()
     {
         PlayerPrefs.SetInt("L1J3", 100);
-        Play(1, 2);
+        StartJump(1, 2);
         for (int tries = 1; tries <= 9; tries++)
         {
             Assert.False(game.tutpanel.activeSelf);
@@ -283,7 +244,7 @@ public class CrashTests : SceneTest
     public void WithoutAnAdCrashNextRespawnsAtOnceAndOffersNoSkip()
     {
         Yodo1U3dAds.available = false;
-        Play(1, 2);
+        StartJump(1, 2);
         game.jumpsinjump = 3;
         GameObject crashed = game.Player;
         Crash();
@@ -301,7 +262,7 @@ public class CrashTests : SceneTest
     [Fact]
     public void HitsWhileStandingOrLandingDoNotCrash()
     {
-        Play(1, 2);
+        StartJump(1, 2);
         Hit(game.JumpScript.head.gameObject, 12f);
         ReadyToLand();
         LandOffFinish();

@@ -17,30 +17,14 @@ public class ModeTests : SceneTest
         return card;
     }
 
-    private void StartClassicJump2()
-    {
-        scene.Get<MenuButtons>("MenuButtons").MaintoLevel();
-        Host.Frame();
-        game.LevelSelectPanel.GetComponentsInChildren<JumpPrefab>().First(t => t.Level == 1 && t.jumpNumber == 2).StartLevelAtJump();
-        Host.Frame();
-    }
-
     // Crouch, take off, tuck while the body turns backwards, ready to land.
     private void Fly(int degrees)
     {
+        Press();
+        Release();
         game.jumpclickeddown();
-        Host.Frame();
-        game.jumpclickedup();
-        Host.Frame();
-        game.jumpclickeddown();
-        for (int d = 20; d <= degrees; d += 20)
-        {
-            game.JumpScript.NeckChest.transform.localRotation = Quaternion.Euler(0f, 0f, d);
-            Host.Frame();
-        }
-
-        game.jumpclickedup();
-        Host.Frame();
+        Turn(degrees, 20f);
+        Release();
     }
 
     // Both feet touch down (after a retry the first contact only finds the new player).
@@ -54,8 +38,7 @@ public class ModeTests : SceneTest
 
     private void Hit(string part, float speed)
     {
-        GameObject go = game.JumpScript.GetComponentsInChildren<Transform>().First(t => t.name == part).gameObject;
-        Host.Send(go, "OnCollisionEnter", new Collision(scene.objects["Crate"], new Vector3(speed, 0f, 0f), go.transform.position));
+        Hit(game.JumpScript.GetComponentsInChildren<Transform>().First(t => t.name == part).gameObject, speed);
     }
 
     [Fact]
@@ -169,7 +152,7 @@ public class ModeTests : SceneTest
     public void BoostVideoRaisesTheNextMultiplierByOne()
     {
         scene.Get<boostgate>("BoostGate").boostbuttonrandom = 1f;
-        StartClassicJump2();
+        StartJump(1, 2);
         FlyAndLand(360, 1.5f);
 
         GameObject boost = scene.objects["BoostButton"];
@@ -192,7 +175,7 @@ public class ModeTests : SceneTest
         boostgate gate = scene.Get<boostgate>("BoostGate");
         gate.boostbuttonrandom = 1f;
         Yodo1U3dAds.available = false;
-        StartClassicJump2();
+        StartJump(1, 2);
         FlyAndLand(360, 1.5f);
         Assert.True(game.leaderboardPanel.activeSelf);
         Assert.False(gate.buttongo.activeSelf);

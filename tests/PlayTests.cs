@@ -10,12 +10,12 @@ public class PlayTests : SceneTest
         Jump body = game.JumpScript;
         Assert.True(game.isNewControls);
 
-        Down();
+        Press();
         Assert.Equal(1, body.step);
         Assert.Equal(Quaternion.Euler(10f, 0f, 0f), body.midBody.targetRotation);
-        Down();
+        Press();
         Assert.Equal(1, body.step);
-        Up();
+        Release();
         Assert.Equal(2, body.step);
         Assert.NotEqual(Vector3.zero, body.NeckChest.GetComponent<Rigidbody>().velocity);
         Assert.NotEqual(Vector3.zero, body.backFoot.GetComponent<Rigidbody>().velocity);
@@ -24,16 +24,16 @@ public class PlayTests : SceneTest
         Host.Frame();
         Assert.Equal(3, body.step);
         Assert.Equal(Quaternion.Euler(120f, 0f, 0f), body.frontFemur.targetRotation);
-        Up();
+        Release();
         Assert.Equal(4, body.step);
         Assert.True(body.isReadyToLand);
-        Down();
+        Press();
         Assert.Equal(5, body.step);
         Assert.False(body.isReadyToLand);
-        Up();
+        Release();
         Assert.Equal(6, body.step);
         Assert.True(body.isReadyToLand);
-        Down();
+        Press();
         Assert.Equal(3, body.step);
         Assert.True(body.secondround);
     }
@@ -46,15 +46,15 @@ public class PlayTests : SceneTest
         StartJump(1, 2);
         Jump body = game.JumpScript;
 
-        Down();
-        Up();
+        Press();
+        Release();
         Assert.Equal(1, body.step);
-        Down();
+        Press();
         Assert.Equal(2, body.step);
-        Down();
-        Up();
+        Press();
+        Release();
         Assert.Equal(3, body.step);
-        Down();
+        Press();
         Assert.Equal(4, body.step);
         Assert.True(body.isReadyToLand);
     }
@@ -93,13 +93,13 @@ public class PlayTests : SceneTest
     public void FlipsAndTricksScoreWhileAirborne()
     {
         StartJump(1, 2);
-        Down();
-        Up();
-        Down();
+        Press();
+        Release();
+        Press();
         Assert.Equal(75f, game.jumpScore);
         Host.Run(0.4f, 0.1f);
         Assert.Equal(75f + 0.4f * 85f, game.jumpScore, 3);
-        Up();
+        Release();
         float trick = game.jumpScore;
 
         Turn(210f, 20f);
@@ -116,8 +116,8 @@ public class PlayTests : SceneTest
     public void FrontflipsScoreThreeHundredFourHundredAndThousand()
     {
         StartJump(1, 2);
-        Down();
-        Up();
+        Press();
+        Release();
         Turn(-210f, -20f);
         Assert.Equal(300f, game.jumpScore, 3);
         Assert.Equal(" Frontflip", game.comboLabel.text);
@@ -148,14 +148,14 @@ public class PlayTests : SceneTest
     public void LandingIsRejectedWhenNotReadyOrTiltedTooFar()
     {
         StartJump(1, 2);
-        Down();
-        Up();
-        Down();
+        Press();
+        Release();
+        Press();
         Program.SetDown(game);
         Host.Frame();
         Assert.False(game.JumpScript.isLanding);
 
-        Up();
+        Release();
         Assert.True(game.JumpScript.isReadyToLand);
         game.JumpScript.NeckChest.transform.localRotation = Quaternion.Euler(0f, 0f, 60f);
         Program.SetDown(game);
@@ -268,39 +268,6 @@ public class PlayTests : SceneTest
     }
 
     /// <summary>
-    /// Starts the jump from its level-select tile, as a player does.
-    /// </summary>
-    private void StartJump(int level, int jump)
-    {
-        MenuLevelPanelP page = scene.Get<MenuLevelPanelP>("LevelPage" + level);
-        game.LevelSelectPanel.SetActive(true);
-        page.gameObject.SetActive(true);
-        Host.Frame();
-        page.boxes[jump].GetComponent<JumpPrefab>().StartLevelAtJump();
-        Host.Frame();
-    }
-
-    private void Down()
-    {
-        game.jumpclickeddown();
-        Host.Frame();
-    }
-
-    private void Up()
-    {
-        game.jumpclickedup();
-        Host.Frame();
-    }
-
-    private void ReadyToLand()
-    {
-        Down();
-        Up();
-        Down();
-        Up();
-    }
-
-    /// <summary>
     /// Jumps, does slot 1's trick for a frame (75 points) and lands still on the finish with
     /// the ad clock at adclock, then waits for what follows.
     /// </summary>
@@ -311,18 +278,5 @@ public class PlayTests : SceneTest
         Program.SetDown(game);
         Assert.True(game.JumpScript.isLanding);
         Host.Run(1.6f, 0.1f);
-    }
-
-    /// <summary>
-    /// Turns the body by degrees, step degrees a frame, as physics would.
-    /// </summary>
-    private void Turn(float degrees, float step)
-    {
-        Transform chest = game.JumpScript.NeckChest.transform;
-        for (float done = 0f; Mathf.Abs(done) < Mathf.Abs(degrees); done += step)
-        {
-            chest.localRotation = Quaternion.Euler(0f, 0f, chest.localRotation.eulerAngles.z + step);
-            Host.Frame();
-        }
     }
 }

@@ -14,21 +14,10 @@ public class ViewTests : SceneTest
 
     private MenuButtons Menu => scene.Get<MenuButtons>("MenuButtons");
 
-    // Starts level 1 jump 2 from its level-select tile.
-    private void PlayJump2()
-    {
-        Menu.MaintoLevel();
-        Host.Run(0.6f, 0.1f);
-        Menu.levelPanels[0].GetComponentsInChildren<JumpPrefab>().First(t => t.jumpNumber == 2).StartLevelAtJump();
-        Host.Frame();
-    }
-
     private void Crash()
     {
-        game.jumpclickeddown();
-        Host.Frame();
-        GameObject chest = game.JumpScript.NeckChest;
-        Host.Send(chest, "OnCollisionEnter", new Collision(O("Crate"), new Vector3(0f, -12f, 0f), chest.transform.position));
+        Press();
+        Hit(game.JumpScript.NeckChest, 12f);
         Host.Frame();
     }
 
@@ -53,7 +42,7 @@ public class ViewTests : SceneTest
         Assert.True(Vector3.Distance(expected, actual) < 1e-3f, $"{expected} != {actual}");
     }
 
-    private void Turn(float aspect)
+    private void Aspect(float aspect)
     {
         scene.camera.aspect = aspect;
         Host.Frame();
@@ -68,9 +57,9 @@ public class ViewTests : SceneTest
         Transform cam = scene.camera.transform;
         // The bar's title hides below 1, so its threshold is raised.
         scene.Get<AspectShift>("TopBar").apectamounttoswitch = 1.6f;
-        Turn(1.5f);
+        Aspect(1.5f);
         Assert.Equal(60f, bar.anchoredPosition.y);
-        Turn(1.8f);
+        Aspect(1.8f);
         Assert.Equal(100f, bar.anchoredPosition.y);
         game.scoreMultiplier = 3f;
         Menu.MaintoLevel();
@@ -78,14 +67,14 @@ public class ViewTests : SceneTest
         Menu.NextLevelPanel();
         Host.Run(0.3f, 0.1f);
 
-        Turn(0.6f);
+        Aspect(0.6f);
         Shown(false, "LevelSelect", "TitlePanelP");
         Shown(true, "LevelSelectP", "LevelPage2P");
         GameUses("P", "InGamePanelPortrait");
         Assert.True(check.isPortrait);
         Near(new Vector3(cam.localPosition.x, 3f, -16f), cam.localPosition);
 
-        Turn(1.5f);
+        Aspect(1.5f);
         Shown(true, "LevelSelect", "LevelPage2");
         Shown(false, "LevelSelectP");
         GameUses("", "InGamePanel");
@@ -97,15 +86,15 @@ public class ViewTests : SceneTest
     public void InPlayPortraitTakesCrashAndInGamePanelsButASquareScreenKeepsThem()
     {
         O("AspectCheck").SetActive(true);
-        PlayJump2();
+        StartJump(1, 2);
         Crash();
         game.inGamePanelCG.interactable = false;
         game.inGamePanelCGP.alpha = 0f;
-        Turn(1f);
+        Aspect(1f);
         Shown(true, "CrashPanelL", "InGamePanel");
         Assert.False(scene.Get<CameraAspectCheck>("AspectCheck").isPortrait);
 
-        Turn(0.6f);
+        Aspect(0.6f);
         Shown(false, "CrashPanelL", "InGamePanel");
         Shown(true, "CrashPanel", "InGamePanelPortrait");
         Assert.Equal(1f, game.inGamePanelCGP.alpha);
@@ -133,7 +122,7 @@ public class ViewTests : SceneTest
         Host.Frame();
         Assert.Equal(5.08f, cam.position.x, 4);
 
-        PlayJump2();
+        StartJump(1, 2);
         Camera1 view = game.CameraScript;
         Vector3 p = view.player.transform.position;
         Vector3 from = cam.position;
@@ -148,10 +137,10 @@ public class ViewTests : SceneTest
         Host.Frame();
         Assert.Equal(345f, game.JumpScript.lowerBody.transform.Find("Butt").localRotation.eulerAngles.z, 2);
 
-        Turn(0.625f);
+        Aspect(0.625f);
         Host.Frame();
         Assert.Equal(view.newZ - 2f, view.NewSpot.z, 3);
-        Turn(1.5f);
+        Aspect(1.5f);
         Crash();
         p = view.player.transform.position;
         Assert.Equal(p.x, view.NewSpot.x);
@@ -205,7 +194,7 @@ public class ViewTests : SceneTest
     [Fact]
     public void PlayEffectsShowTheJumpSoundTheHitAndCleanUpAfterThemselves()
     {
-        PlayJump2();
+        StartJump(1, 2);
         Host.Run(0.3f, 0.1f);
         Assert.Equal("JUMP 2", scene.Get<TextMeshProUGUI>("JumpStartLabel").text);
         Crash();
@@ -238,7 +227,7 @@ public class ViewTests : SceneTest
         Assert.Equal("YOUR_APP_ID", AppsFlyer.appId);
         Assert.Equal("AppsFlyerTrackerCallbacks", AppsFlyer.callbackObject);
 
-        PlayJump2();
+        StartJump(1, 2);
         game.crashuipanel.SetActive(true);
         game.crashuipanel2.SetActive(true);
         game.yodiscript.ShowInter();
