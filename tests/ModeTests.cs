@@ -27,11 +27,9 @@ public class ModeTests : SceneTest
         Release();
     }
 
-    // Both feet touch down (after a retry the first contact only finds the new player).
     private void FlyAndLand(int degrees, float wait)
     {
         Fly(degrees);
-        Program.SetDown(game);
         Program.SetDown(game);
         Host.Run(wait);
     }
