@@ -194,7 +194,7 @@ public class FlipmanScene
                 float x = level * 1000f + jump * 40f;
                 Obj("L" + level + "J" + jump + "Spawn", spawns.transform, x: x).AddComponent<SpawnTag>();
                 GameObject finish = Obj("L" + level + "J" + jump + "Finish", finishes.transform, false, x: x + 10f);
-                finish.AddComponent<Collider>().isTrigger = true;
+                finish.AddComponent<Collider>();
                 finish.AddComponent<FinishTrigger>().gameScript = game;
             }
         }

@@ -39,7 +39,7 @@ public class ViewTests : SceneTest
 
     private static void Near(Vector3 expected, Vector3 actual)
     {
-        Assert.True(Vector3.Distance(expected, actual) < 1e-3f, $"{expected} != {actual}");
+        Assert.True((expected - actual).magnitude < 1e-3f, $"{expected} != {actual}");
     }
 
     private void Aspect(float aspect)

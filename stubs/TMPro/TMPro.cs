@@ -8,7 +8,6 @@ namespace TMPro
 {
     public enum TextAlignmentOptions
     {
-        TopLeft,
         Center
     }
 
@@ -19,7 +18,6 @@ namespace TMPro
 
     public class TMP_TextInfo
     {
-        public int characterCount;
         public TMP_CharacterInfo[] characterInfo;
     }
 
@@ -34,7 +32,6 @@ namespace TMPro
         /// </summary>
         public TMP_TextInfo textInfo => new TMP_TextInfo
         {
-            characterCount = text.Length,
             characterInfo = System.Array.ConvertAll(text.ToCharArray(), c => new TMP_CharacterInfo { character = c })
         };
     }

@@ -8,9 +8,6 @@ namespace UnityEngine
     public enum RigidbodyConstraints
     {
         None = 0,
-        FreezeRotationX = 16,
-        FreezeRotationY = 32,
-        FreezeRotationZ = 64,
         FreezeRotation = 112
     }
 
@@ -40,7 +37,6 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool isTrigger;
     }
 
     public struct ContactPoint
@@ -153,7 +149,6 @@ namespace UnityEngine
         }
 
         public EmissionModule emission => new EmissionModule { system = this };
-        public int particleCount => ages.Count;
 
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
@@ -237,7 +232,6 @@ namespace UnityEngine
 
     public enum TextAnchor
     {
-        UpperLeft,
         MiddleCenter
     }
 

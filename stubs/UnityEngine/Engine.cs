@@ -459,7 +459,6 @@ namespace UnityEngine
                 Time.inFixedStep = false;
             }
 
-            Time.time += Time.deltaTime;
             Run("Update");
             foreach (PendingInvoke i in invokes.Where(i => i.frame != frameCount).ToList())
             {
@@ -573,7 +572,6 @@ namespace UnityEngine
             DG.Tweening.DOTween.Clear();
             Errors.Clear();
             Time.timeScale = 1f;
-            Time.time = 0f;
             Input.pressed.Clear();
             PlayerPrefs.Open(prefsFile);
             Yodo1U3dAds.Reset();

@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static float time;
 
         /// <summary>
         /// The frame's scaled step; inside FixedUpdate, the fixed step.
@@ -26,7 +25,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Space = 32
     }
 
@@ -88,7 +86,7 @@ namespace UnityEngine
 
     public class AnimationCurve
     {
-        public Keyframe[] keys;
+        private readonly Keyframe[] keys;
 
         public AnimationCurve(params Keyframe[] keys)
         {
