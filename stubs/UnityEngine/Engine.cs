@@ -64,17 +64,16 @@ namespace UnityEngine
         /// Calls a message on one script; an exception is printed and the loop goes on, as the
         /// engine logs it.
         /// </summary>
-        internal static object Call(Component c, MethodInfo m, object arg, bool withArg)
+        internal static void Call(Component c, MethodInfo m, object arg, bool withArg)
         {
             try
             {
-                return m.Invoke(c, withArg ? new[] { arg } : null);
+                m.Invoke(c, withArg ? new[] { arg } : null);
             }
             catch (TargetInvocationException e)
             {
                 Host.Errors.Add(e.InnerException);
                 Console.Error.WriteLine(e.InnerException);
-                return null;
             }
         }
 
@@ -443,11 +442,7 @@ namespace UnityEngine
             Time.unscaledDeltaTime = dt;
             // A handler the host called between frames ran, as in the engine, in the frame that
             // ended: what it destroyed is gone before this frame starts.
-            foreach (PendingDestroy d in destroys.Where(d => d.remaining <= 1e-5f).ToList())
-            {
-                destroys.Remove(d);
-                DestroyNow(d.target);
-            }
+            DestroyDue(0f);
 
             RunStarts();
             fixedTime += dt * Time.timeScale;
@@ -489,15 +484,7 @@ namespace UnityEngine
             }
 
             Run("LateUpdate");
-            foreach (PendingDestroy d in destroys.ToList())
-            {
-                d.remaining -= Time.deltaTime;
-                if (d.remaining <= 1e-5f)
-                {
-                    destroys.Remove(d);
-                    DestroyNow(d.target);
-                }
-            }
+            DestroyDue(Time.deltaTime);
 
             Input.pressed.Clear();
             inFrame = false;
@@ -506,6 +493,19 @@ namespace UnityEngine
                 string scene = pendingScene;
                 pendingScene = null;
                 LoadScene(scene);
+            }
+        }
+
+        private static void DestroyDue(float elapsed)
+        {
+            foreach (PendingDestroy d in destroys.ToList())
+            {
+                d.remaining -= elapsed;
+                if (d.remaining <= 1e-5f)
+                {
+                    destroys.Remove(d);
+                    DestroyNow(d.target);
+                }
             }
         }
 
