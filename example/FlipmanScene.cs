@@ -18,7 +18,6 @@ public class FlipmanScene
 
     public Game game;
     public Camera camera;
-    public GameObject[] playerPrefabs;
     public readonly Dictionary<string, GameObject> objects = new Dictionary<string, GameObject>();
 
     private readonly HashSet<GameObject> prefabs = new HashSet<GameObject>();
@@ -104,8 +103,7 @@ public class FlipmanScene
         BuildCamera();
         BuildEffects();
         BuildCourse();
-        playerPrefabs = new[] { Prefab(BuildBody("Player", "Player", true)), Prefab(BuildBody("Player2", "Player", true)) };
-        game.playerprefabs = playerPrefabs;
+        game.playerprefabs = new[] { Prefab(BuildBody("Player", "Player", true)), Prefab(BuildBody("Player2", "Player", true)) };
         BuildMenuPlayers();
         tilePrefab = BuildTilePrefab();
         canvas = Obj("Canvas").AddComponent<RectTransform>();
@@ -216,7 +214,7 @@ public class FlipmanScene
         GameObject root = Obj(name, tag: tag);
         Jump jump = root.AddComponent<Jump>();
         jump.NeckChest = Obj("NeckChest", root.transform, y: 2f);
-        Rigidbody chestBody = jump.NeckChest.AddComponent<Rigidbody>();
+        jump.NeckChest.AddComponent<Rigidbody>();
         jump.NeckChest.AddComponent<SpriteRenderer>();
         if (gameplay)
         {
@@ -262,7 +260,6 @@ public class FlipmanScene
             jump.backFoot.gameObject.AddComponent<Land>();
         }
 
-        chestBody.velocity = Vector3.zero;
         return root;
     }
 
@@ -424,7 +421,7 @@ public class FlipmanScene
             select.names = new[] { "Flip", "Flop" };
             select.camspots = new[] { Obj("CamSpot0" + side, x: 100f).transform, Obj("CamSpot1" + side, x: 110f).transform };
             select.playerspots = new[] { Obj("PlayerSpot0" + side, x: 100f).transform, Obj("PlayerSpot1" + side, x: 110f).transform };
-            select.playersprefabs = playerPrefabs.Select((p, i) => Prefab(Preview("Preview" + i + side))).ToArray();
+            select.playersprefabs = new[] { Prefab(Preview("Preview0" + side)), Prefab(Preview("Preview1" + side)) };
             select.players = new GameObject[2];
             select.offset = new Vector3(0f, 0f, 3f);
             select.colordark = new Color(0.3f, 0.3f, 0.3f);
