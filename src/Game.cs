@@ -1785,8 +1785,7 @@ public class Game : MonoBehaviour
         // Either way, health, death state and the level score are reset first.
         if (isWinnerArcade)
         {
-            // Unlike the other advance paths, this Level++ has no wrap after level 8.
-            Level++;
+            Level = Level == 8 ? 1 : Level + 1;
             JumpNumber = 1;
             SetUpGame(Level);
             NextJump(JumpNumber);
@@ -1877,6 +1876,7 @@ public class Game : MonoBehaviour
         Backflips = 0;
         Frontflips = 0;
         moveNumber = 10;
+        jumpScore = 0;
         flipString = string.Empty;
         movesString = string.Empty;
         skipbutton.SetActive(false);
@@ -2045,6 +2045,7 @@ public class Game : MonoBehaviour
 
         PulseHealth();
         Invoke("enablejumpbutton", .5f);
+        jumpScore = 0;
         flipString = string.Empty;
         movesString = string.Empty;
         countScore = true;

@@ -45,13 +45,13 @@ public class JumpLevelLabelEffect : MonoBehaviour {
 				// Every tween here carries id 78 so Reset can complete the lot, whichever branch
 				// started them.
 				transform.DOScale( new Vector3(1f,1f,1f) , 0.25f).SetEase(Ease.OutQuad).SetId(78);
-				CG.DOFade(1, 0.5f);
+				CG.DOFade(1, 0.5f).SetId(78);
 				
 				yield return new WaitForSeconds(0.5f);
 				
 				transform.DOScale( new Vector3(0.5f,0.5f,0.5f) , 1.5f).SetEase(Ease.InCubic).SetId(78);
 				
-				CG.DOFade(0, 1.5f);
+				CG.DOFade(0, 1.5f).SetId(78);
 				
 				// Waits 0.5 s past the 1.5 s fade so the fade ends before the object is
 				// deactivated.
@@ -61,23 +61,23 @@ public class JumpLevelLabelEffect : MonoBehaviour {
 				yield return new WaitForSeconds(0.25f);
 				tmp.text = "Level " + gamescript.Level;
 				transform.DOScale( new Vector3(1f,1f,1f) , 0.25f).SetEase(Ease.OutQuad).SetId(78);
-				CG.DOFade(1, 0.5f);
+				CG.DOFade(1, 0.5f).SetId(78);
 				
 				yield return new WaitForSeconds(0.5f);
 				
 				transform.DOScale( new Vector3(0.5f,0.5f,0.5f) , 1f).SetEase(Ease.InCubic).SetId(78);
 				
-				CG.DOFade(0, 1f);
+				CG.DOFade(0, 1f).SetId(78);
 				yield return new WaitForSeconds(1f);
 				tmp.text = "JUMP " + gamescript.JumpNumber;
 				transform.DOScale( new Vector3(1f,1f,1f) , 0.25f).SetEase(Ease.OutQuad).SetId(78);
-				CG.DOFade(1, 0.5f);
+				CG.DOFade(1, 0.5f).SetId(78);
 				
 				yield return new WaitForSeconds(0.5f);
 				
 				transform.DOScale( new Vector3(0.5f,0.5f,0.5f) , 1.5f).SetEase(Ease.InCubic).SetId(78);
 				
-				CG.DOFade(0, 1.5f);
+				CG.DOFade(0, 1.5f).SetId(78);
 				
 				yield return new WaitForSeconds(2f);
 			}
@@ -85,13 +85,13 @@ public class JumpLevelLabelEffect : MonoBehaviour {
 			yield return new WaitForSeconds(0.25f);
 			tmp.text = "JUMP " + gamescript.JumpNumber;
 			transform.DOScale( new Vector3(1f,1f,1f) , 0.25f).SetEase(Ease.OutQuad).SetId(78);
-			CG.DOFade(1, 0.5f);
+			CG.DOFade(1, 0.5f).SetId(78);
 			
 			yield return new WaitForSeconds(0.5f);
 			
 			transform.DOScale( new Vector3(0.5f,0.5f,0.5f) , 1.5f).SetEase(Ease.InCubic).SetId(78);
 			
-			CG.DOFade(0, 1.5f);
+			CG.DOFade(0, 1.5f).SetId(78);
 			
 			yield return new WaitForSeconds(2f);
 		}

@@ -6,11 +6,17 @@ using Xunit;
 
 public class ModeTests : SceneTest
 {
-    private ArcadeMenuLevelPanel StartArcade(int jump = 1)
+    private ArcadeMenuLevelPanel StartArcade(int jump = 1, int level = 1)
     {
-        scene.Get<MenuButtons>("MenuButtons").MaintoArcadeLevel();
+        MenuButtons menu = scene.Get<MenuButtons>("MenuButtons");
+        menu.MaintoArcadeLevel();
+        while (menu.onLevelPanel != level)
+        {
+            menu.BackLevelPanel();
+        }
+
         Host.Frame();
-        ArcadeMenuLevelPanel card = scene.Get<ArcadeMenuLevelPanel>("ArcadePage1");
+        ArcadeMenuLevelPanel card = scene.Get<ArcadeMenuLevelPanel>("ArcadePage" + level);
         card.jumpNumber = jump;
         card.StartLevelAtJump();
         Host.Frame();
@@ -66,6 +72,11 @@ public class ModeTests : SceneTest
 
         Assert.True(game.health > hurt);
         Assert.Equal(2, game.JumpNumber);
+
+        // The same flight again banks the same score at the raised multiplier, without the first.
+        float first = game.levelArcadeScore;
+        FlyAndLand(360, 1.5f);
+        Assert.Equal(first * 2.5f, game.levelArcadeScore, 2);
     }
 
     [Fact]
@@ -144,6 +155,14 @@ public class ModeTests : SceneTest
         Assert.Equal(2, game.Level);
         Assert.Equal(1, game.JumpNumber);
         Assert.Equal(0f, game.levelArcadeScore);
+
+        // Winning level 8 goes on to level 1.
+        game.HomeButton();
+        Host.Run(1f);
+        StartArcade(10, 8);
+        FlyAndLand(720, 1.9f);
+        game.NextButtonFromArcadeGameover();
+        Assert.Equal(1, game.Level);
     }
 
     [Fact]

@@ -110,6 +110,13 @@ public class PlayTests : SceneTest
         Turn(300f, 20f);
         Assert.Equal(trick + 1500f, game.jumpScore, 3);
         Assert.Equal("Tuck Triple Backflip", game.comboLabel.text);
+        // A retry scores only its own trick.
+        game.ResetJumpButton();
+        Host.Frame();
+        Press();
+        Release();
+        Press();
+        Assert.Equal(75f, game.jumpScore);
     }
 
     [Fact]
@@ -201,6 +208,10 @@ public class PlayTests : SceneTest
         Assert.Equal(1, game.Level);
         Assert.Equal(3, game.JumpNumber);
         Assert.Equal(0, game.JumpScript.step);
+
+        // The next jump is scored on its own trick alone.
+        LandAfter(0f);
+        Assert.Equal(Mathf.RoundToInt(75f * 3.5f), PlayerPrefs.GetInt("L1J3"));
     }
 
     [Fact]

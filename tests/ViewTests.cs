@@ -197,8 +197,11 @@ public class ViewTests : SceneTest
         StartJump(1, 2);
         Host.Run(0.3f, 0.1f);
         Assert.Equal("JUMP 2", scene.Get<TextMeshProUGUI>("JumpStartLabel").text);
-        Crash();
         Sounds sounds = scene.Get<Sounds>("Audio1");
+        Press();
+        Release();
+        Assert.StartsWith("whoosh", sounds.ManAudio1.played.Single().name);
+        Crash();
         Assert.StartsWith("hitmid", sounds.ManAudio2.played.Last().name);
         Assert.Equal(0.6f, sounds.ManAudio2.volume, 4);
         Assert.StartsWith("gruntmid", sounds.ManAudio3.played.Last().name);
