@@ -244,7 +244,10 @@ public class Game : MonoBehaviour
                 // negative infinity.
                 mixer.SetFloat("MusicVolume", Mathf.Log10(PlayerPrefs.GetFloat("musicvolumeprefs")) * 20);
             }
+        }
 
+        if (PlayerPrefs.HasKey("fxvolumeprefs"))
+        {
             if (PlayerPrefs.GetFloat("fxvolumeprefs") == 0f)
             {
                 mixer.SetFloat("FXXVolume", -80);
@@ -1631,12 +1634,6 @@ public class Game : MonoBehaviour
             tutscript.closeTut();
         }
 
-        if (crashuipanel.activeSelf || crashuipanel2.activeSelf)
-        {
-            crashuipanel2.SetActive(false);
-            crashuipanel.SetActive(false);
-        }
-
         fadeoutoblack(.25f);
         // Both tweens write inGamePanelCG.alpha, which is the landscape group, while reading the
         // two panels' own alphas. Both call DisableInGameScreen when they finish.
@@ -1650,6 +1647,7 @@ public class Game : MonoBehaviour
         titlePanel.SetActive(true);
         titlePanel.transform.localPosition = new Vector3(0, 0, 0);
         SwitchToMenuCameras();
+        EnableMenuPlayers();
         DOTween.To(() => titlePanel.GetComponent<CanvasGroup>().alpha,
             x => titlePanel.GetComponent<CanvasGroup>().alpha = x, 1f, .5f);
         countScore = false;
@@ -1661,6 +1659,13 @@ public class Game : MonoBehaviour
 
         KillFinish();
         StartCoroutine(killComboText());
+        // A crashed body opens the crash panels again until it is gone, so they close after it.
+        yield return null;
+        if (crashuipanel.activeSelf || crashuipanel2.activeSelf)
+        {
+            crashuipanel2.SetActive(false);
+            crashuipanel.SetActive(false);
+        }
     }
 
     public void HomeButton()

@@ -148,12 +148,11 @@ public class MenuButtons : MonoBehaviour
 
 
     /// <summary>
-    /// The mode is taken from whether the landscape arcade parent is active, so with the portrait
-    /// arcade parent open the page is stored in onLevelClassic.
+    /// The mode is taken from whether either arcade parent, landscape or portrait, is active.
     /// </summary>
     public void setOnLevelForModes()
     {
-        if(arcadeLevelPanelParent.activeSelf)
+        if(arcadeLevelPanelParent.activeSelf || arcadeLevelPanelParentP.activeSelf)
         {
             onLevelArcade = onLevelPanel;
         }

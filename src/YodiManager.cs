@@ -119,7 +119,8 @@ public class YodiManager : MonoBehaviour
 
 
     /// <summary>
-    /// Runs only on the Finish event. It saves -1 to the first unsaved level key.
+    /// Runs only on the Finish event. A video from the level page saves -1 to the tile that offered
+    /// it (Game.levelKey); the skip and boost videos save it to the first unsaved level key.
     /// </summary>
     public void onrewardedyodi()
     {
@@ -130,7 +131,7 @@ public class YodiManager : MonoBehaviour
         }
         else
         {
-            PlayerPrefs.SetInt(findJumptoReward(), -1);
+            PlayerPrefs.SetInt(rwfrommenu ? gamescript.levelKey : findJumptoReward(), -1);
             gamescript.startUnlockTimer = System.DateTime.Now;
             // PlayerPrefs has no long setter, so the time is kept as a ToBinary string for
             // DateTime.FromBinary.

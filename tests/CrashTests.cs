@@ -129,9 +129,11 @@ public class CrashTests : SceneTest
         Assert.True(game.JumpScript.facingRight);
         Assert.Equal(0f, game.JumpScript.NeckChest.transform.eulerAngles.y, 1);
 
+        Crash();
         game.HomeButton();
         Host.Run(0.3f);
         Assert.True(game.titlePanel.activeSelf);
+        Assert.False(game.crashuipanel.activeSelf || game.crashuipanel2.activeSelf);
         Assert.False(game.Player);
         Assert.True(game.CameraScript.GetComponent<MenuCamera>().enabled);
         Assert.False(game.CameraScript.enabled);

@@ -35,12 +35,13 @@ public class MenuTests : SceneTest
         Assert.True(Quaternion.Dot(pushUp.frontForearm.targetRotation, Quaternion.identity) < 0.95f);
         Assert.True(Quaternion.Dot(pushUp2.frontForearm.targetRotation, Quaternion.identity) < 0.99f);
 
-        game.DisableMenuPlayers();
+        StartJump(1, 2);
         Assert.False(pushUp.gameObject.activeSelf);
         pushUp.frontForearm.transform.localRotation = Quaternion.Euler(0f, 0f, 50f);
         pushUp2.backForearm.transform.localRotation = Quaternion.Euler(0f, 0f, 50f);
         pushUp2.frontCalf.transform.localRotation = Quaternion.Euler(0f, 0f, 50f);
-        game.EnableMenuPlayers();
+        game.HomeButton();
+        Host.Run(0.3f);
         Assert.True(pushUp.gameObject.activeSelf && pushUp2.gameObject.activeSelf);
         Assert.True(pushUp.frontForearm.transform.localRotation == Quaternion.identity);
         Assert.True(pushUp2.backForearm.transform.localRotation == Quaternion.identity);
@@ -119,6 +120,12 @@ public class MenuTests : SceneTest
         Assert.True(Shows(Tile(1, 3), "LevelUnlockVideo"));
         Assert.False(Shows(Tile(1, 3), "Timer"));
         Assert.False(Tile(1, 3).GetComponent<Button>().interactable);
+
+        // The video opens the tile that offers it, not the unreached jump 2.
+        game.yodiscript.ShowRewardedVidMenu();
+        Host.Frame();
+        Assert.Equal("UNLOCKED", Points(Tile(1, 3)));
+        Assert.Equal("New", Points(Tile(1, 2)));
 
         Menu.NextLevelPanel();
         Host.Frame();

@@ -95,6 +95,12 @@ public class ModeTests : SceneTest
         Assert.Equal(new[] { false, true, false }, cards.Select(c => c.arcadestartbutton.interactable));
         Assert.Equal(new[] { true, false, true }, cards.Select(c => c.lockpic.activeSelf));
         Assert.Equal(0.33f, cards[0].fadedbox.GetComponent<CanvasGroup>().alpha);
+
+        // Turned to portrait, the arcade pages go on and are remembered as arcade pages.
+        scene.camera.aspect = 0.6f;
+        Host.Frame();
+        menu.NextLevelPanel();
+        Assert.Equal((5, 1), (menu.onLevelArcade, menu.onLevelClassic));
     }
 
     [Fact]
@@ -208,6 +214,9 @@ public class ModeTests : SceneTest
     public void SettingsShowAndSetVolumesAndSaveTheControlScheme()
     {
         PlayerPrefs.SetFloat("musicvolumeprefs", 0.5f);
+        Launch();
+        // Music saved alone leaves the effects at the mixer's own level.
+        Assert.False(game.mixer.GetFloat("FXXVolume", out _));
         PlayerPrefs.SetFloat("fxvolumeprefs", 0.25f);
         Launch();
         game.SettingsButtonOnLevelSelect();
