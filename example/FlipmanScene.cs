@@ -24,6 +24,7 @@ public class FlipmanScene
     private AudioSource music;
     private AudioMixer mixer;
     private GameObject tilePrefab;
+    private GameObject tilePrefabP;
     private Transform canvas;
 
     /// <summary>
@@ -105,7 +106,8 @@ public class FlipmanScene
         BuildCourse();
         game.playerprefabs = new[] { Prefab(BuildBody("Player", "Player", true)), Prefab(BuildBody("Player2", "Player", true)) };
         BuildMenuPlayers();
-        tilePrefab = BuildTilePrefab();
+        tilePrefab = BuildTilePrefab("JumpTile");
+        tilePrefabP = BuildTilePrefab("JumpTileP");
         canvas = Obj("Canvas").AddComponent<RectTransform>();
         BuildPanels();
         BuildMenus();
@@ -175,6 +177,12 @@ public class FlipmanScene
         game.landprefab = Prefab(Obj("LandEffect"));
         game.landprefab.AddComponent<ParticleSystem>();
         game.landprefab.AddComponent<PSDestroy>();
+        // The land effect, blood and hit rays are short bursts that do not loop.
+        foreach (ParticleSystem burst in new[] { game.landprefab, objects["BloodParticle"], objects["HitRayParticle"] }.Select(o => o.GetComponent<ParticleSystem>()))
+        {
+            burst.loop = false;
+            burst.duration = 0.5f;
+        }
     }
 
     /// <summary>
@@ -292,9 +300,9 @@ public class FlipmanScene
     /// <summary>
     /// The level-select tile: a button with JumpPrefab and the parts MenuLevelPanelP looks up.
     /// </summary>
-    private GameObject BuildTilePrefab()
+    private GameObject BuildTilePrefab(string name)
     {
-        GameObject tile = Obj("JumpTile");
+        GameObject tile = Obj(name);
         tile.AddComponent<RectTransform>();
         tile.AddComponent<Button>();
         JumpPrefab jumpPrefab = tile.AddComponent<JumpPrefab>();
@@ -384,13 +392,14 @@ public class FlipmanScene
         game.ArcadeLevelSelectPanel = menu.arcadeLevelPanelParent = aspect.arcadeLevelPanelParent = Panel("ArcadeLevelSelect");
         game.ArcadeLevelSelectPanelP = menu.arcadeLevelPanelParentP = aspect.arcardelevelpanelparentp = Panel("ArcadeLevelSelectP");
         tilePrefab.GetComponent<JumpPrefab>().levelPanel = menu.levelpanelparent;
+        tilePrefabP.GetComponent<JumpPrefab>().levelPanel = menu.levelpanelparentP;
+        tilePrefabP.GetComponent<JumpPrefab>().inGamePanel = game.inGamePanelP;
         foreach (string side in new[] { "", "P" })
         {
             for (int level = 1; level <= 8; level++)
             {
-                LevelPage("LevelPage" + level + side, objects["LevelSelect" + side].transform, level);
-                MenuLevelPanelP page = LevelPage("ArcadePage" + level + side, objects["ArcadeLevelSelect" + side].transform, level);
-                ArcadeCard(page.gameObject, level);
+                LevelPage("LevelPage" + level + side, objects["LevelSelect" + side].transform, level, side == "" ? tilePrefab : tilePrefabP);
+                ArcadeCard(Ui("ArcadePage" + level + side, objects["ArcadeLevelSelect" + side].transform, false), level);
             }
         }
 
@@ -441,15 +450,14 @@ public class FlipmanScene
         return preview;
     }
 
-    private MenuLevelPanelP LevelPage(string name, Transform parent, int level)
+    private void LevelPage(string name, Transform parent, int level, GameObject prefab)
     {
         GameObject page = Ui(name, parent, false);
         MenuLevelPanelP panel = page.AddComponent<MenuLevelPanelP>();
         panel.LevelNum = level;
-        panel.prefab = tilePrefab;
+        panel.prefab = prefab;
         panel.gamescript = game;
         panel.spawnPoint = Ui(name + "Spawn", page.transform);
-        return panel;
     }
 
     private void ArcadeCard(GameObject page, int level)

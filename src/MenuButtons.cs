@@ -83,9 +83,9 @@ public class MenuButtons : MonoBehaviour
         NumberOfLevels = 8;
         levelPanels = new GameObject[NumberOfLevels];
 
-        MenuLevelPanelP[] levelIcons = new MenuLevelPanelP[NumberOfLevels];
+        ArcadeMenuLevelPanel[] levelIcons = new ArcadeMenuLevelPanel[NumberOfLevels];
 
-        levelIcons = arcadeLevelPanelParent.GetComponentsInChildren<MenuLevelPanelP>(true);
+        levelIcons = arcadeLevelPanelParent.GetComponentsInChildren<ArcadeMenuLevelPanel>(true);
 
         for (int i = 0; i <= NumberOfLevels - 1; i++)
         {
@@ -117,9 +117,9 @@ public class MenuButtons : MonoBehaviour
         NumberOfLevels = 8;
         levelPanels = new GameObject[NumberOfLevels];
 
-        MenuLevelPanelP[] levelIcons = new MenuLevelPanelP[NumberOfLevels];
+        ArcadeMenuLevelPanel[] levelIcons = new ArcadeMenuLevelPanel[NumberOfLevels];
 
-        levelIcons = arcadeLevelPanelParentP.GetComponentsInChildren<MenuLevelPanelP>(true);
+        levelIcons = arcadeLevelPanelParentP.GetComponentsInChildren<ArcadeMenuLevelPanel>(true);
 
         for (int i = 0; i <= NumberOfLevels - 1; i++)
         {

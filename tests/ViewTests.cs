@@ -80,6 +80,13 @@ public class ViewTests : SceneTest
         GameUses("", "InGamePanel");
         Assert.False(check.isPortrait);
         Near(new Vector3(cam.localPosition.x, 2f, -10f), cam.localPosition);
+
+        // A portrait tile fades the portrait level select.
+        Aspect(0.6f);
+        scene.Get<MenuLevelPanelP>("LevelPage2P").boxes[1].GetComponent<JumpPrefab>().StartLevelAtJump();
+        Host.Run(0.6f, 0.1f);
+        Assert.Equal(0f, O("LevelSelectP").GetComponent<CanvasGroup>().alpha);
+        Shown(false, "LevelSelectP");
     }
 
     [Fact]
@@ -212,7 +219,6 @@ public class ViewTests : SceneTest
         Shown(true, "CrashNextLS");
 
         GameObject effect = Object.Instantiate(game.landprefab);
-        effect.GetComponent<ParticleSystem>().Emit(5);
         Host.Run(0.5f, 0.1f);
         Assert.True(effect);
         Host.Run(2.5f, 0.1f);

@@ -126,16 +126,21 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Counts particles and lets each live for startLifetime seconds; nothing is drawn.
+    /// Counts particles and lets each live for startLifetime seconds; nothing is drawn. It plays
+    /// from its Awake, as the engine's default; one that does not loop stops emitting after
+    /// duration seconds.
     /// </summary>
     public class ParticleSystem : Component
     {
         private readonly List<float> ages = new List<float>();
         private bool emitting = true;
+        private float playTime;
 
         public bool isPlaying;
         public float startSpeed = 5f;
         public float startLifetime = 1f;
+        public bool loop = true;
+        public float duration = 5f;
 
         public struct EmissionModule
         {
@@ -150,7 +155,14 @@ namespace UnityEngine
 
         public EmissionModule emission => new EmissionModule { system = this };
 
-        public void Play() => isPlaying = true;
+        private void Awake() => Play();
+
+        public void Play()
+        {
+            isPlaying = true;
+            playTime = 0f;
+        }
+
         public void Stop() => isPlaying = false;
 
         public void Emit(int count)
@@ -165,9 +177,15 @@ namespace UnityEngine
 
         internal void Tick(float dt)
         {
-            if (isPlaying && emitting && gameObject.live)
+            if (isPlaying && gameObject.live)
             {
-                Emit(1);
+                if (emitting)
+                {
+                    Emit(1);
+                }
+
+                playTime += dt;
+                isPlaying = loop || playTime < duration;
             }
 
             for (int i = 0; i < ages.Count; i++)
