@@ -60,7 +60,7 @@ public class Die : MonoBehaviour {
         }
         // Shake strength is the relative velocity divided by 60; for example, a 12 m/s hit gives
         // 0.2 units.
-        if (col.relativeVelocity.magnitude > 8 && jumpScript.isCrashing)
+        if (col.relativeVelocity.magnitude > 8 && jumpScript && jumpScript.isCrashing)
         {
             GameObject camstuff = cameraScript.gameObject.transform.parent.gameObject;
             camstuff.transform.DOShakePosition(1f, col.relativeVelocity / 60, 12, 45f, false);
@@ -95,9 +95,9 @@ public class Die : MonoBehaviour {
             jumpScript.Die();
 
         }
-
-        // Once crashing, every hit above 5 costs health in game mode 1.
-        if (col.relativeVelocity.magnitude > 5 && jumpScript.isCrashing)
+        // Once crashing, every later hit above 5 costs health in game mode 1; the hit that starts
+        // the crash has paid in the block above.
+        else if (col.relativeVelocity.magnitude > 5 && jumpScript && jumpScript.isCrashing)
         {
             if (gameScript.gameMode == 1)
             {

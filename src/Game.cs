@@ -1091,7 +1091,7 @@ public class Game : MonoBehaviour
         arcadescorebeforejumpadd = levelArcadeScore;
         arcadescoreafterjumpadd = arcadescorebeforejumpadd + jumpscoreaftermulti;
         arcadescorenowfordisplay = arcadescorebeforejumpadd;
-        DOTween.To(() => jumpscorenowfordisplay, x => jumpscorenowfordisplay = x, jumpscorebeforemulti, .75f)
+        DOTween.To(() => jumpscorenowfordisplay, x => jumpscorenowfordisplay = x, jumpscoreaftermulti, .75f)
             .OnUpdate(displayMultiScoretickup);
         FirstText = true;
         // Id 4 lets addtomultiplier and resetmultiplier complete this punch before they start
@@ -2300,8 +2300,8 @@ public class Game : MonoBehaviour
 
     public void PulseHealth()
     {
-        // Pulsing starts once when health drops below 30. Any call at or above 30, or while
-        // already pulsing, falls into the else branch, which stops the pulse and resets the
+        // Pulsing starts once when health drops below 30 and goes on through later calls below 30.
+        // A call at or above 30 falls into the else branch, which stops the pulse and resets the
         // colours.
         if (health < 30 && !isHealthPulsing)
         {
@@ -2322,7 +2322,7 @@ public class Game : MonoBehaviour
             healthBarBoarderP.GetComponent<Image>().DOColor(red, 1.5f).SetEase(Ease.InOutCubic)
                 .SetLoops(20, LoopType.Yoyo).SetId(13);
         }
-        else
+        else if (health >= 30)
         {
             DOTween.Complete(11);
             DOTween.Complete(12);

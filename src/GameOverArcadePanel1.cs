@@ -186,10 +186,10 @@ public class GameOverArcadePanel1 : MonoBehaviour
 
     public void Pop(GameObject pic, float delay)
     {
-        // Only one delay is stored, so StarSound sees whichever Pop call ran last. Star sounds for
-        // earlier stars can be picked from that later value.
+        // Only one delay is stored, so each star's tween stores its own delay again as it starts
+        // and StarSound picks that star's source.
         delay1 = delay;
-        pic.transform.DOPunchScale(Vector3.one, .5f, 2, 1).SetDelay(delay).OnStart(StarSound);
+        pic.transform.DOPunchScale(Vector3.one, .5f, 2, 1).SetDelay(delay).OnStart(() => { delay1 = delay; StarSound(); });
         pic.transform.DOPunchRotation(new Vector3(0, 0, 180), .5f, 2, 1).SetDelay(delay);
     }
 

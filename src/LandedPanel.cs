@@ -205,10 +205,10 @@ public class LandedPanel : MonoBehaviour {
 	}
 
 	public void Pop(GameObject pic, float delay) {
-		// delay1 is shared across calls, so StarSound reads the last Pop's delay, not the delay of
-		// the tween that started.
+		// delay1 is shared across calls, so each tween stores its own delay again as it starts and
+		// StarSound reads the delay of the tween that started.
 		delay1 = delay;
-		pic.transform.DOPunchScale(Vector3.one,0.5f,2,1).SetDelay(delay).OnStart(StarSound);
+		pic.transform.DOPunchScale(Vector3.one,0.5f,2,1).SetDelay(delay).OnStart(() => { delay1 = delay; StarSound(); });
 		pic.transform.DOPunchRotation(new Vector3(0f,0f,180f),0.5f,2,1).SetDelay(delay);
 	}
 

@@ -103,9 +103,9 @@ public class MenuCamera : MonoBehaviour
             if (timer2 < 1)
             {
                 timer2 += Time.deltaTime;
-                // Uses timer2 as SmoothDamp's smooth time, growing from 0 to 1, from a fixed
-                // oldSpot, so the move eases and stops after about one second of frames.
-                transform.position = Vector3.SmoothDamp(oldSpot, charSelectSpot, ref speed, timer2);
+                // Uses timer2 as SmoothDamp's smooth time, growing from 0 to 1, from the current
+                // position, so the move eases and stops after about one second of frames.
+                transform.position = Vector3.SmoothDamp(transform.position, charSelectSpot, ref speed, timer2);
 
 
             }

@@ -164,7 +164,7 @@ public class MenuLevelPanelP : MonoBehaviour
                     showBoxInfo(jumpCount);
 
                 }
-                else if (PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J9") != 0 || PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J10") == -1)
+                else if (PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J9") != 0 && PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J9") != -1 || PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J10") == -1)
                 {
                     // The levelKey shared with Game names the stage that the timer or video would
                     // unlock.

@@ -99,7 +99,7 @@ public class YodiManager : MonoBehaviour
     /// <summary>
     /// Scans worlds 1 to 8, levels 1 to 10, in order, for the first "L{world}J{level}" key never
     /// saved (-5 is the unset default). If L1J1 to L1J10 are saved, it returns "L2J1". It returns
-    /// null once all 80 keys are saved.
+    /// null once all 80 keys are saved, and then no key is saved.
     /// </summary>
     public string findJumptoReward()
     {
@@ -127,11 +127,17 @@ public class YodiManager : MonoBehaviour
         GotRewarded = true;
         if (!rwfrommenu && !rwboost)
         {
-            PlayerPrefs.SetInt(findJumptoReward(), -1);
+            if (findJumptoReward() != null)
+            {
+                PlayerPrefs.SetInt(findJumptoReward(), -1);
+            }
         }
         else
         {
-            PlayerPrefs.SetInt(rwfrommenu ? gamescript.levelKey : findJumptoReward(), -1);
+            if (rwfrommenu || findJumptoReward() != null)
+            {
+                PlayerPrefs.SetInt(rwfrommenu ? gamescript.levelKey : findJumptoReward(), -1);
+            }
             gamescript.startUnlockTimer = System.DateTime.Now;
             // PlayerPrefs has no long setter, so the time is kept as a ToBinary string for
             // DateTime.FromBinary.

@@ -109,6 +109,7 @@ public class ModeTests : SceneTest
         StartArcade();
         Fly(0);
         Hit("Head", 45f);
+        Assert.Equal(90f, game.health);
         float health = game.health;
         Hit("Head", 45f);
         Assert.Equal(health - 10f, game.health);

@@ -129,6 +129,14 @@ public class ViewTests : SceneTest
         Host.Frame();
         Assert.Equal(5.08f, cam.position.x, 4);
 
+        // Character select, flagged as its button does, takes the menu camera to its spot.
+        MenuCamera menuCamera = cam.GetComponent<MenuCamera>();
+        menuCamera.charSelectSpot = new Vector3(0f, 1f, -6f);
+        menuCamera.isOnCharacterSelect = true;
+        Host.Run(1.5f);
+        Near(menuCamera.charSelectSpot, cam.position);
+        menuCamera.isOnCharacterSelect = false;
+
         StartJump(1, 2);
         Camera1 view = game.CameraScript;
         Vector3 p = view.player.transform.position;
