@@ -240,7 +240,7 @@ public class Camera1 : MonoBehaviour {
         {
             x = x+Cone.transform.position.x;
         }
-        coneaveragex = x / (float)cone.Length;
+        coneaveragex = x / cone.Length;
     }
     /// <summary>
     /// Maps aspect linearly from aspectlow..aspecthigh onto zaddlow..zaddhigh without clamping. For

@@ -117,7 +117,7 @@ public class Die : MonoBehaviour {
             }
             // Blood sits 0.1 toward negative z and is parented to this part. Speed is magnitude/20
             // and the count is the rounded magnitude, so a speed of 10 gives 0.5 and 10 particles.
-            blood = (ParticleSystem)Instantiate(bloodprefab, new Vector3(contact.point.x, contact.point.y, contact.point.z - 0.1f), Quaternion.identity);
+            blood = Instantiate(bloodprefab, new Vector3(contact.point.x, contact.point.y, contact.point.z - 0.1f), Quaternion.identity);
             blood.transform.parent = gameObject.transform;
             blood.startSpeed = col.relativeVelocity.magnitude / 20;
             blood.Emit(Mathf.RoundToInt(col.relativeVelocity.magnitude));
@@ -131,7 +131,7 @@ public class Die : MonoBehaviour {
 
             // Hit rays sit 0.2 toward negative z, past the blood, and are destroyed after 2
             // seconds.
-            hitrays = (ParticleSystem)Instantiate(hitraysprefab, new Vector3(contact.point.x, contact.point.y, contact.point.z - 0.2f), Quaternion.identity);
+            hitrays = Instantiate(hitraysprefab, new Vector3(contact.point.x, contact.point.y, contact.point.z - 0.2f), Quaternion.identity);
             hitrays.Play();
             Destroy(hitrays.gameObject, 2f);
         }

@@ -22,9 +22,9 @@ public class DropIn : MonoBehaviour {
     {
         // With From(), the element starts at movex and slides to its current local x. It then
         // tilts after delay2 and shakes 10 times after delay3.
-        base.transform.DOLocalMoveX(movex, speedin).SetEase(Ease.OutCubic).From().SetDelay(delay1);
-        base.transform.DOBlendableRotateBy(new Vector3(0.0f, 0.0f, rotateangle), 0.4f).SetDelay(delay2);
-        base.transform.DOShakePosition(shakedur, shakestr, 2, 50.0f).SetDelay(delay3).SetLoops(10);
+        transform.DOLocalMoveX(movex, speedin).SetEase(Ease.OutCubic).From().SetDelay(delay1);
+        transform.DOBlendableRotateBy(new Vector3(0.0f, 0.0f, rotateangle), 0.4f).SetDelay(delay2);
+        transform.DOShakePosition(shakedur, shakestr, 2, 50.0f).SetDelay(delay3).SetLoops(10);
     }
 	// Update is called once per frame
 	void Update () {

@@ -10,15 +10,15 @@ public class DropIn2 : MonoBehaviour {
     public float speed = 0.75f;
     void OnEnable()
     {
-        base.transform.DOBlendableRotateBy(new Vector3(0.0f, 0.0f, 2f), 0.4f).SetDelay(0.5f);
-        base.transform.DOShakePosition(2f, 1f, 5, 20.0f).SetDelay(2.0f).SetLoops(10);
+        transform.DOBlendableRotateBy(new Vector3(0.0f, 0.0f, 2f), 0.4f).SetDelay(0.5f);
+        transform.DOShakePosition(2f, 1f, 5, 20.0f).SetDelay(2.0f).SetLoops(10);
 		// inmode 0 slides in vertically and 1 horizontally. Any other value skips the slide but
 		// still tilts and shakes.
 		if(inmode == 0) {
-        base.transform.DOLocalMoveY(inamount, speed).SetEase(Ease.OutCubic).From();
+        transform.DOLocalMoveY(inamount, speed).SetEase(Ease.OutCubic).From();
 			}
 		if(inmode == 1) {
-        base.transform.DOLocalMoveX(inamount, speed).SetEase(Ease.OutCubic).From();
+        transform.DOLocalMoveX(inamount, speed).SetEase(Ease.OutCubic).From();
 			}
     }
     // Update is called once per frame

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class DropIn3 : MonoBehaviour {
     void OnEnable()
     {
-        base.transform.DOLocalMoveX(600f, 0.25f).SetEase(Ease.OutCubic).From().SetDelay(1f);
+        transform.DOLocalMoveX(600f, 0.25f).SetEase(Ease.OutCubic).From().SetDelay(1f);
         // A TextMeshProUGUI must be on this object. With From(), alpha starts at 0.5 and fades to
         // its current value, repeating 20 times.
         DOTween.ToAlpha(() => gameObject.GetComponent<TextMeshProUGUI>().color, x => gameObject.GetComponent<TextMeshProUGUI>().color = x, 0.5f, 2f).SetLoops(20).From().SetDelay(0.5f).SetEase(Ease.InOutFlash);

@@ -1471,11 +1471,11 @@ public class Game : MonoBehaviour
         }
         else if (Level == 8)
         {
-            key3 = "L" + 1 + "J" + 1;
+            key3 = "L1J1";
         }
         else
         {
-            key3 = "L" + (Level + 1) + "J" + 1;
+            key3 = "L" + (Level + 1) + "J1";
         }
 
         Debug.Log(key3 + " " + PlayerPrefs.GetInt(key3));

@@ -204,7 +204,7 @@ public class MenuButtons : MonoBehaviour
         if (onLevelPanel > 1)
         {
             levelPanels[(onLevelPanel - 2)].SetActive(true);
-            levelPanels[(onLevelPanel - 2)].transform.position = inPoint.transform.position + Vector3.left * 2000; ;
+            levelPanels[(onLevelPanel - 2)].transform.position = inPoint.transform.position + Vector3.left * 2000;
             onlevelTemp = onLevelPanel - 1;
             levelPanels[(onLevelPanel - 2)].transform.DOMove(inPoint.transform.position, .25f).SetEase(Ease.OutCubic);
             levelPanels[(onLevelPanel - 1)].transform.DOMove(inPoint.transform.position + Vector3.right * 2000, .25f).OnComplete(disableLevelPanel);
@@ -218,7 +218,7 @@ public class MenuButtons : MonoBehaviour
             // Wraps backward: from panel 1 the previous panel is panel NumberOfLevels, e.g. index
             // 7 for 8 levels.
             levelPanels[NumberOfLevels - 1].SetActive(true);
-            levelPanels[NumberOfLevels - 1].transform.position = inPoint.transform.position + Vector3.left * 2000; ;
+            levelPanels[NumberOfLevels - 1].transform.position = inPoint.transform.position + Vector3.left * 2000;
             onlevelTemp = onLevelPanel - 1;
             levelPanels[NumberOfLevels - 1].transform.DOMove(inPoint.transform.position, .25f).SetEase(Ease.OutCubic);
             levelPanels[(onLevelPanel - 1)].transform.DOMove(inPoint.transform.position + Vector3.right * 2000, .25f).OnComplete(disableLevelPanel);
