@@ -906,8 +906,7 @@ public class Game : MonoBehaviour
                 // afterinterad.
                 if (adclock > adclockamount)
                 {
-                    bool isInterReady = Yodo1U3dAds.InterstitialIsReady();
-                    if (isInterReady)
+                    if (Yodo1U3dAds.InterstitialIsReady())
                     {
                         adclock = 0;
                         fadeoutoblack(.5f);
@@ -1332,13 +1331,9 @@ public class Game : MonoBehaviour
     public void SetUpSkyColour()
     {
         Color light;
-        light = new Color();
         Color med;
-        med = new Color();
         Color dark;
-        dark = new Color();
         Color medli;
-        medli = new Color();
         ColorUtility.TryParseHtmlString("#7F7F7FFF", out light);
         ColorUtility.TryParseHtmlString("#CA4141FF", out med);
         ColorUtility.TryParseHtmlString("#3D7778FF", out dark);
@@ -1390,12 +1385,10 @@ public class Game : MonoBehaviour
         jumpcount = SpawnGroup.transform.childCount;
         Spawns = new GameObject[jumpcount];
         Finishes = new GameObject[jumpcount];
-        FinishTrigger[] getScripts = new FinishTrigger[jumpcount];
-        SpawnTag[] getScripts1 = new SpawnTag[jumpcount];
         // Finishes are searched including inactive ones, because all but the current finish are
         // kept disabled.
-        getScripts = Finish.GetComponentsInChildren<FinishTrigger>(true);
-        getScripts1 = SpawnGroup.GetComponentsInChildren<SpawnTag>();
+        FinishTrigger[] getScripts = Finish.GetComponentsInChildren<FinishTrigger>(true);
+        SpawnTag[] getScripts1 = SpawnGroup.GetComponentsInChildren<SpawnTag>();
         for (int i = 0; i < jumpcount; i++)
         {
             Finishes[i] = getScripts[i].gameObject;
@@ -1971,8 +1964,6 @@ public class Game : MonoBehaviour
 
         sparkle.Play();
 
-        emissionparticle.enabled = true;
-        emissionparticle.enabled = true;
         yield return new WaitForSeconds(time);
         if (sparkle.isPlaying)
         {
@@ -2003,8 +1994,7 @@ public class Game : MonoBehaviour
 
         if (adclock > adclockamount)
         {
-            bool isInterReady = Yodo1U3dAds.InterstitialIsReady();
-            if (isInterReady)
+            if (Yodo1U3dAds.InterstitialIsReady())
             {
                 adclock = 0;
                 fadeoutoblack(.5f);
@@ -2307,7 +2297,6 @@ public class Game : MonoBehaviour
         {
             isHealthPulsing = true;
             Color red;
-            red = new Color();
             ColorUtility.TryParseHtmlString("#FFA3A379", out red);
             healthBar.GetComponent<Image>().DOColor(red, 1.5f).SetEase(Ease.InOutCubic).SetLoops(20, LoopType.Yoyo)
                 .SetId(11);

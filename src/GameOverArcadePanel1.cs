@@ -23,9 +23,8 @@ public class GameOverArcadePanel1 : MonoBehaviour
         // Slides the panel onto the in-game panel's position over half a second.
         transform.DOMove(gameScript.inGamePanel.transform.position, .5f).SetEase(Ease.OutCubic);
 
-        // Both keys are built from the level number. Only the "ALS" key is read below.
+        // The level's best score is kept under "ALS" and the level number.
         string highscoreString = "ALS" + gameScript.Level.ToString();
-        string highlevelString = "ALC" + gameScript.Level;
 
         if (gameScript.isWinnerArcade)
         {

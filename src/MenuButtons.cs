@@ -53,12 +53,11 @@ public class MenuButtons : MonoBehaviour
         NumberOfLevels = 8;
         levelPanels = new GameObject[NumberOfLevels];
 
-        MenuLevelPanelP[] levelIcons = new MenuLevelPanelP[NumberOfLevels];
         panell = new GameObject[NumberOfLevels];
 
         // Assumes the parent has at least NumberOfLevels MenuLevelPanel children, inactive ones
         // included; with fewer, the copy loop below throws.
-        levelIcons = levelpanelparent.GetComponentsInChildren<MenuLevelPanelP>(true);
+        MenuLevelPanelP[] levelIcons = levelpanelparent.GetComponentsInChildren<MenuLevelPanelP>(true);
 
         for (int i = 0; i <= NumberOfLevels - 1; i++)
         {
@@ -83,9 +82,7 @@ public class MenuButtons : MonoBehaviour
         NumberOfLevels = 8;
         levelPanels = new GameObject[NumberOfLevels];
 
-        ArcadeMenuLevelPanel[] levelIcons = new ArcadeMenuLevelPanel[NumberOfLevels];
-
-        levelIcons = arcadeLevelPanelParent.GetComponentsInChildren<ArcadeMenuLevelPanel>(true);
+        ArcadeMenuLevelPanel[] levelIcons = arcadeLevelPanelParent.GetComponentsInChildren<ArcadeMenuLevelPanel>(true);
 
         for (int i = 0; i <= NumberOfLevels - 1; i++)
         {
@@ -101,9 +98,7 @@ public class MenuButtons : MonoBehaviour
 
         levelPanels = new GameObject[NumberOfLevels];
 
-        MenuLevelPanelP[] levelIcons = new MenuLevelPanelP[NumberOfLevels];
-
-        levelIcons = levelpanelparent.GetComponentsInChildren<MenuLevelPanelP>(true);
+        MenuLevelPanelP[] levelIcons = levelpanelparent.GetComponentsInChildren<MenuLevelPanelP>(true);
 
         for (int i = 0; i <= NumberOfLevels - 1; i++)
         {
@@ -117,9 +112,7 @@ public class MenuButtons : MonoBehaviour
         NumberOfLevels = 8;
         levelPanels = new GameObject[NumberOfLevels];
 
-        ArcadeMenuLevelPanel[] levelIcons = new ArcadeMenuLevelPanel[NumberOfLevels];
-
-        levelIcons = arcadeLevelPanelParentP.GetComponentsInChildren<ArcadeMenuLevelPanel>(true);
+        ArcadeMenuLevelPanel[] levelIcons = arcadeLevelPanelParentP.GetComponentsInChildren<ArcadeMenuLevelPanel>(true);
 
         for (int i = 0; i <= NumberOfLevels - 1; i++)
         {
@@ -134,9 +127,7 @@ public class MenuButtons : MonoBehaviour
 
         levelPanels = new GameObject[NumberOfLevels];
 
-        MenuLevelPanelP[] levelIcons = new MenuLevelPanelP[NumberOfLevels];
-
-        levelIcons = levelpanelparentP.GetComponentsInChildren<MenuLevelPanelP>(true);
+        MenuLevelPanelP[] levelIcons = levelpanelparentP.GetComponentsInChildren<MenuLevelPanelP>(true);
 
         for (int i = 0; i <= NumberOfLevels - 1; i++)
         {

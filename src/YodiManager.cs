@@ -150,8 +150,7 @@ public class YodiManager : MonoBehaviour
 
     public void ShowInter()
     {
-        bool interstitialReady = Yodo1U3dAds.InterstitialIsReady();
-        if (interstitialReady)
+        if (Yodo1U3dAds.InterstitialIsReady())
         {
             Yodo1U3dAds.ShowInterstitial();
         }
@@ -159,8 +158,7 @@ public class YodiManager : MonoBehaviour
 
     public void ShowRewardedVidMenu()
     {
-        bool videoReady = Yodo1U3dAds.VideoIsReady();
-        if (videoReady)
+        if (Yodo1U3dAds.VideoIsReady())
         {
             rwfrommenu = true;
             rwboost = false;
@@ -174,8 +172,7 @@ public class YodiManager : MonoBehaviour
     /// </summary>
     public void ShowRewardedBoostButton()
     {
-        bool videoReady = Yodo1U3dAds.VideoIsReady();
-        if (videoReady)
+        if (Yodo1U3dAds.VideoIsReady())
         {
             rwfrommenu = false;
             inRWAd = true;
@@ -187,8 +184,7 @@ public class YodiManager : MonoBehaviour
     public void ShowRewardedVid()
     {
 
-        bool videoReady = Yodo1U3dAds.VideoIsReady();
-        if (videoReady)
+        if (Yodo1U3dAds.VideoIsReady())
         {
             rwfrommenu = false;
             inRWAd = true;
