@@ -1369,7 +1369,7 @@ public class Game : MonoBehaviour
     /// number of children of the spawn group. Both arrays are filled by index, so the children have
     /// to be ordered the same way and there must be at least jumpcount finishes.
     /// </summary>
-    public void SetUpGame(int Level)
+    public void SetUpGame(int level)
     {
         if (Player)
         {
@@ -1377,8 +1377,8 @@ public class Game : MonoBehaviour
         }
 
         SetUpSkyColour();
-        string JumpSpawnTag = "Level" + Level + "Spawn";
-        string FinishTag = "Level" + Level + "Finish";
+        string JumpSpawnTag = "Level" + level + "Spawn";
+        string FinishTag = "Level" + level + "Finish";
         GameObject Finish = GameObject.FindGameObjectWithTag(FinishTag);
         GameObject SpawnGroup = GameObject.FindGameObjectWithTag(JumpSpawnTag);
         FirstText = true;
@@ -1387,12 +1387,12 @@ public class Game : MonoBehaviour
         Finishes = new GameObject[jumpcount];
         // Finishes are searched including inactive ones, because all but the current finish are
         // kept disabled.
-        FinishTrigger[] getScripts = Finish.GetComponentsInChildren<FinishTrigger>(true);
-        SpawnTag[] getScripts1 = SpawnGroup.GetComponentsInChildren<SpawnTag>();
+        FinishTrigger[] finishTriggers = Finish.GetComponentsInChildren<FinishTrigger>(true);
+        SpawnTag[] spawnTags = SpawnGroup.GetComponentsInChildren<SpawnTag>();
         for (int i = 0; i < jumpcount; i++)
         {
-            Finishes[i] = getScripts[i].gameObject;
-            Spawns[i] = getScripts1[i].gameObject;
+            Finishes[i] = finishTriggers[i].gameObject;
+            Spawns[i] = spawnTags[i].gameObject;
         }
     }
 
@@ -1515,8 +1515,8 @@ public class Game : MonoBehaviour
     {
         if (JumpNumber <= 9)
         {
-            string key3 = "L" + Level + "J" + (JumpNumber + 1).ToString();
-            if (PlayerPrefs.HasKey(key3))
+            string nextKey = "L" + Level + "J" + (JumpNumber + 1).ToString();
+            if (PlayerPrefs.HasKey(nextKey))
             {
                 ForwardJumpButton.interactable = true;
             }

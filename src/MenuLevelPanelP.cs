@@ -11,7 +11,7 @@ using TMPro;
 /// </summary>
 public class MenuLevelPanelP : MonoBehaviour
 {
-    const float free = 0f;
+    const int noScore = 0;
     public int LevelNum;
     public GameObject prefab;
     public GameObject spawnPoint; // an empty where the first box will start
@@ -70,14 +70,14 @@ public class MenuLevelPanelP : MonoBehaviour
         {
             // The wait grows by 10 minutes with each unlock. With 0 unlocks it is 10 minutes from
             // startUnlockTimer, and with 2 unlocks it is 30 minutes.
-            TimeSpan aTime = gamescript.startUnlockTimer.AddMinutes(10 + (10 * gamescript.howManyUnlocks)).Subtract(DateTime.Now);
-            string m = (aTime.Minutes).ToString("00");
-            string s = (aTime.Seconds).ToString("00");
-            unlockTimerTMPro.GetComponent<TextMeshProUGUI>().text = aTime.Hours.ToString("00") + ":" + m + ":" + s;
+            TimeSpan timeLeft = gamescript.startUnlockTimer.AddMinutes(10 + (10 * gamescript.howManyUnlocks)).Subtract(DateTime.Now);
+            string m = timeLeft.Minutes.ToString("00");
+            string s = timeLeft.Seconds.ToString("00");
+            unlockTimerTMPro.GetComponent<TextMeshProUGUI>().text = timeLeft.Hours.ToString("00") + ":" + m + ":" + s;
             
             // Only the seconds part is tested. A remaining span of 1:00:-05 still ends the timer,
             // because Seconds is negative whenever the whole span is negative.
-            if (aTime.Seconds < 0) 
+            if (timeLeft.Seconds < 0) 
             {
                 isShowingTimer = false;
                 isTimerDone = true;
@@ -122,49 +122,49 @@ public class MenuLevelPanelP : MonoBehaviour
                 spot += new Vector2(spreadWidth, 0f);
             }
 
-            var a = Instantiate(prefab); // this is a button
+            var box = Instantiate(prefab); // this is a button
             // Tiles are parented to this panel, so anchoredPosition is relative to the panel. The
             // scale is reset so the parenting cannot shrink or grow the tile.
-            a.transform.SetParent(this.transform);
-            a.GetComponent<RectTransform>().anchoredPosition = spot;
-            a.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
-            a.GetComponent<JumpPrefab>().jumpNumber = jumpCount;
-            a.GetComponent<JumpPrefab>().Level = LevelNum;
-            a.GetComponent<JumpPrefab>().gameScript = gamescript;
-            boxes[jumpCount] = a;
+            box.transform.SetParent(this.transform);
+            box.GetComponent<RectTransform>().anchoredPosition = spot;
+            box.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+            box.GetComponent<JumpPrefab>().jumpNumber = jumpCount;
+            box.GetComponent<JumpPrefab>().Level = LevelNum;
+            box.GetComponent<JumpPrefab>().gameScript = gamescript;
+            boxes[jumpCount] = box;
 
 
             // These fields are overwritten for every tile and always point at the parts of the
             // tile currently being built. showBoxInfo depends on this.
-            bigstar1 = a.transform.Find("BigStar1").gameObject;
-            bigstar2 = a.transform.Find("BigStar2").gameObject;
-            bigstar3 = a.transform.Find("BigStar3").gameObject;
-            smallstar1 = a.transform.Find("SmallStar1").gameObject;
-            smallstar2 = a.transform.Find("SmallStar2").gameObject;
-            smallstar3 = a.transform.Find("SmallStar3").gameObject;
-            lockpic = a.transform.Find("lock").gameObject;
-            fadedbox = a.transform.Find("fadedbox").gameObject;
-            scorelabel = a.transform.Find("PointsLabel").gameObject;
-            jumptitlelabel = a.transform.Find("JumpNumLabel").gameObject;
-            border = a.transform.Find("Boarder").gameObject;
+            bigstar1 = box.transform.Find("BigStar1").gameObject;
+            bigstar2 = box.transform.Find("BigStar2").gameObject;
+            bigstar3 = box.transform.Find("BigStar3").gameObject;
+            smallstar1 = box.transform.Find("SmallStar1").gameObject;
+            smallstar2 = box.transform.Find("SmallStar2").gameObject;
+            smallstar3 = box.transform.Find("SmallStar3").gameObject;
+            lockpic = box.transform.Find("lock").gameObject;
+            fadedbox = box.transform.Find("fadedbox").gameObject;
+            scorelabel = box.transform.Find("PointsLabel").gameObject;
+            jumptitlelabel = box.transform.Find("JumpNumLabel").gameObject;
+            border = box.transform.Find("Boarder").gameObject;
           
 
             //first box always unlocked
-            if (PlayerPrefs.GetInt("L" + LevelNum + "J" + jumpCount) != 0 || (LevelNum == 1 && jumpCount == 1))
+            if (PlayerPrefs.GetInt("L" + LevelNum + "J" + jumpCount) != noScore || (LevelNum == 1 && jumpCount == 1))
             {
-                a.GetComponent<Button>().interactable = true;
+                box.GetComponent<Button>().interactable = true;
                 showBoxInfo(jumpCount);
             }
             else if (jumpCount == 1)  // unlocks 
             {
                 // The first stage of a level opens once the previous level's stage 10 has a real
                 // score. A value of -1 only means that stage was unlocked, not played.
-                if (PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J10") != 0 && PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J10") != -1)
+                if (PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J10") != noScore && PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J10") != -1)
                 {
                     showBoxInfo(jumpCount);
 
                 }
-                else if (PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J9") != 0 && PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J9") != -1 || PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J10") == -1)
+                else if (PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J9") != noScore && PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J9") != -1 || PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J10") == -1)
                 {
                     // The levelKey shared with Game names the stage that the timer or video would
                     // unlock.
@@ -174,17 +174,17 @@ public class MenuLevelPanelP : MonoBehaviour
                     // timer.
                     if (isTimerDone == true)
                     {
-                        videoOne = a.transform.Find("LevelUnlockVideo").gameObject;
+                        videoOne = box.transform.Find("LevelUnlockVideo").gameObject;
                         videoOne.gameObject.SetActive(true);
                     }
                     else
                     {
                         isShowingTimer = true;
-                        unlockTimerTMPro = a.transform.Find("Timer").gameObject;
+                        unlockTimerTMPro = box.transform.Find("Timer").gameObject;
                         unlockTimerTMPro.gameObject.SetActive(true);
                     } 
                     
-                    a.GetComponent<Button>().interactable = false;
+                    box.GetComponent<Button>().interactable = false;
                     fadedbox.SetActive(true);
                     lockpic.SetActive(true);
                     smallstar1.SetActive(false);
@@ -196,7 +196,7 @@ public class MenuLevelPanelP : MonoBehaviour
                 }
                 else
                 {
-                    a.GetComponent<Button>().interactable = false;
+                    box.GetComponent<Button>().interactable = false;
                     fadedbox.SetActive(true);
                     lockpic.SetActive(true);
                     smallstar1.SetActive(false);
@@ -207,7 +207,7 @@ public class MenuLevelPanelP : MonoBehaviour
                     jumptitlelabel.SetActive(false);
                 }
             }
-            else if (PlayerPrefs.GetInt("L" + LevelNum + "J" + (jumpCount-1)) != free && PlayerPrefs.GetInt("L" + LevelNum + "J" + (jumpCount-1)) != -1)
+            else if (PlayerPrefs.GetInt("L" + LevelNum + "J" + (jumpCount-1)) != noScore && PlayerPrefs.GetInt("L" + LevelNum + "J" + (jumpCount-1)) != -1)
             {
                 showBoxInfo(jumpCount);
             }
@@ -215,21 +215,21 @@ public class MenuLevelPanelP : MonoBehaviour
             {
                 // Stage 2 waits on the previous level's last stage, or on stage 1 being only
                 // unlocked (-1).
-                if (PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J10") != free && PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J10") != -1 || PlayerPrefs.GetInt("L" + LevelNum + "J" + (jumpCount-1)) == -1)
+                if (PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J10") != noScore && PlayerPrefs.GetInt("L" + (LevelNum - 1) + "J10") != -1 || PlayerPrefs.GetInt("L" + LevelNum + "J" + (jumpCount-1)) == -1)
                 {
                     gamescript.levelKey = "L" + LevelNum + "J" + jumpCount;
                     if (isTimerDone == true)
                     {
-                        videoOne = a.transform.Find("LevelUnlockVideo").gameObject;
+                        videoOne = box.transform.Find("LevelUnlockVideo").gameObject;
                         videoOne.gameObject.SetActive(true);
                     }
                     else
                     {
                         isShowingTimer = true;
-                        unlockTimerTMPro = a.transform.Find("Timer").gameObject;
+                        unlockTimerTMPro = box.transform.Find("Timer").gameObject;
                         unlockTimerTMPro.gameObject.SetActive(true);
                     }
-                    a.GetComponent<Button>().interactable = false;
+                    box.GetComponent<Button>().interactable = false;
                         fadedbox.SetActive(true);
                         lockpic.SetActive(true);
                         smallstar1.SetActive(false);
@@ -242,7 +242,7 @@ public class MenuLevelPanelP : MonoBehaviour
                 }
                 else
                 {
-                    a.GetComponent<Button>().interactable = false;
+                    box.GetComponent<Button>().interactable = false;
                     fadedbox.SetActive(true);
                     lockpic.SetActive(true);
                     smallstar1.SetActive(false);
@@ -257,21 +257,21 @@ public class MenuLevelPanelP : MonoBehaviour
             {
                 // The stage two back has a score, so this stage is the next one in line for the
                 // timer or video.
-                if (PlayerPrefs.GetInt("L" + LevelNum + "J" + (jumpCount -2)) != free && PlayerPrefs.GetInt("L" + LevelNum + "J" + (jumpCount - 2)) != -1 || PlayerPrefs.GetInt("L" + LevelNum + "J" + (jumpCount-1)) == -1) 
+                if (PlayerPrefs.GetInt("L" + LevelNum + "J" + (jumpCount -2)) != noScore && PlayerPrefs.GetInt("L" + LevelNum + "J" + (jumpCount - 2)) != -1 || PlayerPrefs.GetInt("L" + LevelNum + "J" + (jumpCount-1)) == -1) 
                 {
                     gamescript.levelKey = "L" + LevelNum + "J" + jumpCount;
                     if (isTimerDone == true)
                     {
-                        videoOne = a.transform.Find("LevelUnlockVideo").gameObject;
+                        videoOne = box.transform.Find("LevelUnlockVideo").gameObject;
                         videoOne.gameObject.SetActive(true);
                     }
                     else
                     {
                         isShowingTimer = true;
-                        unlockTimerTMPro = a.transform.Find("Timer").gameObject;
+                        unlockTimerTMPro = box.transform.Find("Timer").gameObject;
                         unlockTimerTMPro.gameObject.SetActive(true);
                     }
-                        a.GetComponent<Button>().interactable = false;
+                        box.GetComponent<Button>().interactable = false;
                         fadedbox.SetActive(true);
                         lockpic.SetActive(true);
                         smallstar1.SetActive(false);
@@ -283,7 +283,7 @@ public class MenuLevelPanelP : MonoBehaviour
                 }
                 else
                 {
-                    a.GetComponent<Button>().interactable = false;
+                    box.GetComponent<Button>().interactable = false;
                     fadedbox.SetActive(true);
                     lockpic.SetActive(true);
                     smallstar1.SetActive(false);
@@ -305,22 +305,22 @@ public class MenuLevelPanelP : MonoBehaviour
     public void showBoxInfo(int i)
     {
         string key = "L" + LevelNum + "J" + i;
-        int levelLevel = PlayerPrefs.GetInt(key);
+        int savedScore = PlayerPrefs.GetInt(key);
         int star1 = gamescript.LevelStarScores[LevelNum - 1, i - 1, 0];
         int star2 = gamescript.LevelStarScores[LevelNum - 1, i - 1, 1];
         int star3 = gamescript.LevelStarScores[LevelNum - 1, i - 1, 2];
         // An unplayed 0 or an unlocked -1 can still reach a threshold of 0 or less.
-        if (levelLevel >= star1)
+        if (savedScore >= star1)
         {
             bigstar1.SetActive(true);
             smallstar1.SetActive(false);
         }
-        if (levelLevel >= star2)
+        if (savedScore >= star2)
         {
             bigstar2.SetActive(true);
             smallstar2.SetActive(false);
         }
-        if (levelLevel >= star3)
+        if (savedScore >= star3)
         {
             bigstar3.SetActive(true);
             smallstar3.SetActive(false);
@@ -337,7 +337,7 @@ public class MenuLevelPanelP : MonoBehaviour
         }
         else
         {
-            scorelabel.GetComponent<Text>().text = levelLevel + " pts";
+            scorelabel.GetComponent<Text>().text = savedScore + " pts";
         }
     }
     public void OnDisable()

@@ -97,20 +97,20 @@ public class YodiManager : MonoBehaviour
 
 
     /// <summary>
-    /// Scans worlds 1 to 8, levels 1 to 10, in order, for the first "L{world}J{level}" key never
+    /// Scans levels 1 to 8, jumps 1 to 10, in order, for the first "L{level}J{jump}" key never
     /// saved (-5 is the unset default). If L1J1 to L1J10 are saved, it returns "L2J1". It returns
     /// null once all 80 keys are saved, and then no key is saved.
     /// </summary>
     public string findJumptoReward()
     {
-        for (int worldnk = 0; worldnk <= 7; worldnk++)
+        for (int levelIndex = 0; levelIndex <= 7; levelIndex++)
         {
-            for (int levelnk = 0; levelnk <= 9; levelnk++)
+            for (int jumpIndex = 0; jumpIndex <= 9; jumpIndex++)
             {
-                string levelJumper = "L" + (worldnk + 1).ToString() + "J" + (levelnk + 1).ToString();
-                if (PlayerPrefs.GetInt(levelJumper, -5) == -5)
+                string jumpKey = "L" + (levelIndex + 1).ToString() + "J" + (jumpIndex + 1).ToString();
+                if (PlayerPrefs.GetInt(jumpKey, -5) == -5)
                 {
-                    return levelJumper;
+                    return jumpKey;
                 }
             }
         }

@@ -20,9 +20,9 @@ namespace TMPro
         {
             string word = string.Empty;
 
-            TMP_TextInfo nameInfo = textComponent.textInfo;
+            TMP_TextInfo textInfo = textComponent.textInfo;
 
-            TMP_CharacterInfo[] characterInfo = nameInfo.characterInfo;
+            TMP_CharacterInfo[] characterInfo = textInfo.characterInfo;
 
             // The range is inclusive of lastCharacterIndex, so a word spanning indices 4 to 6
             // yields three characters.
