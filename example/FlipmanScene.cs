@@ -624,8 +624,8 @@ public class FlipmanScene
     }
 
     /// <summary>
-    /// The title's extras and the scripts of jobs 21 to 26: stats, rating, ad-free gate, debug
-    /// read-out, the character button's pulse, menu effects and followers.
+    /// The title's extras: stats, rating, ad-free gate, debug read-out, the character button's
+    /// pulse, menu effects and followers.
     /// </summary>
     private void BuildExtras()
     {
@@ -685,8 +685,8 @@ public class FlipmanScene
     }
 
     /// <summary>
-    /// The one generic step: each scene script's empty public field of an engine type that no
-    /// job reaches gets a fresh object of its type, as a scene would have something there.
+    /// Each scene script's empty public field of an engine type that nothing above sets gets a
+    /// fresh object of its type, as a scene would have something there.
     /// </summary>
     private void FillEmptyFields()
     {
