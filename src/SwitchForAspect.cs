@@ -85,7 +85,7 @@ public class SwitchForAspect : MonoBehaviour {
 				DOTween.CompleteAll();
 				// Read before inGamePanelCG is reassigned, so the new canvas group inherits the
 				// old one's interactable state. Its alpha is forced to 1 regardless.
-				bool igcint = gamescript.inGamePanelCG.interactable;
+				bool wasInteractable = gamescript.inGamePanelCG.interactable;
 				if (ingamepanelportrait.activeSelf == true) {
 					ingamepanelportrait.SetActive (false);
 					ingamepanelland.SetActive (true);
@@ -99,7 +99,7 @@ public class SwitchForAspect : MonoBehaviour {
 			
 				gamescript.inGamePanelCG = igc;
 				gamescript.inGamePanelCG.alpha = 1f;
-				gamescript.inGamePanelCG.interactable = igcint;
+				gamescript.inGamePanelCG.interactable = wasInteractable;
 
 				gamescript.titlePanel = titlePanelLandscape;
 				gamescript.scoreLabel = scorelabelland;
@@ -175,12 +175,12 @@ public class SwitchForAspect : MonoBehaviour {
 					ingamepanelland.SetActive (false);
 				}
 				// Captured before inGamePanelCG is replaced with the portrait group.
-				bool igcint = gamescript.inGamePanelCG.interactable;
+				bool wasInteractable = gamescript.inGamePanelCG.interactable;
 				gamescript.inGamePanel = ingamepanelportrait;
 			
 				gamescript.inGamePanelCG = igcp;
 				gamescript.inGamePanelCG.alpha = 1f;
-				gamescript.inGamePanelCG.interactable = igcint;
+				gamescript.inGamePanelCG.interactable = wasInteractable;
 				
 				gamescript.titlePanel = titlePanelPortrait;
 				menubuttonsscript.titlepanel = titlePanelPortrait;
