@@ -125,19 +125,13 @@ public class YodiManager : MonoBehaviour
     public void onrewardedyodi()
     {
         GotRewarded = true;
-        if (!rwfrommenu && !rwboost)
+        string rewardKey = rwfrommenu ? gamescript.levelKey : findJumptoReward();
+        if (rewardKey != null)
         {
-            if (findJumptoReward() != null)
-            {
-                PlayerPrefs.SetInt(findJumptoReward(), -1);
-            }
+            PlayerPrefs.SetInt(rewardKey, -1);
         }
-        else
+        if (rwfrommenu || rwboost)
         {
-            if (rwfrommenu || findJumptoReward() != null)
-            {
-                PlayerPrefs.SetInt(rwfrommenu ? gamescript.levelKey : findJumptoReward(), -1);
-            }
             gamescript.startUnlockTimer = System.DateTime.Now;
             // PlayerPrefs has no long setter, so the time is kept as a ToBinary string for
             // DateTime.FromBinary.
