@@ -388,9 +388,8 @@ namespace DG.Tweening
 
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
         {
-            t.loops = loops == 0 ? 1 : loops;
             t.loopType = loopType;
-            return t;
+            return t.SetLoops(loops);
         }
 
         public static T SetId<T>(this T t, object id) where T : Tween
